@@ -1,0 +1,28 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace NaviSetPull
+{
+    public partial class AboutBox : Form
+    {
+        public AboutBox()
+        {
+            InitializeComponent();
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            labelProductName.Text = ((AssemblyProductAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyProductAttribute))).Product;
+            labelVersion.Text = string.Format("Version {0}", assembly.GetName().Version.ToString());
+            labelCopyright.Text = ((AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyCopyrightAttribute))).Copyright;
+            labelCompanyName.Text = ((AssemblyCompanyAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyCompanyAttribute))).Company;
+            textBoxDescription.Text = ((AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyDescriptionAttribute))).Description;
+            Text = "About " + labelProductName.Text;
+            // As in the Set Export window, the update button is shown only when a newer version is announced.
+            updateButton.Visible = new Utilities().updateAvailable();
+        }
+
+        private void updateButton_Click(object sender, EventArgs e)
+        {
+            System.Diagnostics.Process.Start("http://updates.example/navisettransfer/");
+        }
+    }
+}

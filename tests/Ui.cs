@@ -19,14 +19,12 @@ namespace NaviSetPull.Tests
     {
         public const string SampleModel = "sample-model.xml";
 
-        static Ui()
-        {
-            // Nothing listens there: the update check fails at once without leaving this machine.
-            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 1);
-        }
+        /// <summary>The update check goes through a proxy on this port; nothing listens on port 1.</summary>
+        public static int UpdateServerPort = 1;
 
         public static void Run(string modelFile, string commandId, params Action<Form>[] steps)
         {
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", UpdateServerPort);
             Assert.True(Autodesk.Navisworks.Api.Application.ActiveDocument.TryOpenFile(modelFile));
             var pending = new Queue<Action<Form>>(steps);
             var answered = new HashSet<Form>();
@@ -93,7 +91,7 @@ namespace NaviSetPull.Tests
             Click(form, button);
         };
 
-        static IEnumerable<Control> Controls(Control parent) =>
+        public static IEnumerable<Control> Controls(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
     }
 }

@@ -292,9 +292,7 @@ namespace NaviSetPull
         }
 
         /// <summary>
-        /// Returns true once any localized "Element ID" category name has been found. The found
-        /// category is only tested on the next pass, so a match on the last name in the list still
-        /// returns false.
+        /// Returns true once any localized "Element ID" category name has been found.
         /// </summary>
         bool modelItemHasID(NAV.ModelItem item)
         {
@@ -314,7 +312,7 @@ namespace NaviSetPull
                 else
                     return true;
             }
-            return false;
+            return modelElementID != null;
         }
 
         /// <summary>

@@ -27,6 +27,16 @@ namespace NaviSetPull.Tests
         }
 
         [Fact]
+        public void ElementWithTheLastLocalizedIdCategoryIsRecorded()
+        {
+            string model = Model("<item name='c' key='c'><category name='元素 ID'><property name='值'>7</property></category></item>" +
+                "<selectionset name='Set'><select key='c' /></selectionset>");
+            string dat = NewPath(".dat");
+            Run(model, "ID_NaviSet_Export_Button", Ok, Start(1), SaveAs(dat));
+            Assert.Equal(new[] { ">Set", "(7)" }, File.ReadAllLines(dat));
+        }
+
+        [Fact]
         public void NothingIsWrittenWhenCancelled()
         {
             // Cancel on the non-Revit file alert ends the export before the save dialog shows.

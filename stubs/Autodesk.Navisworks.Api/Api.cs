@@ -31,19 +31,24 @@ namespace Autodesk.Navisworks.Api
         /// <summary>Replaces the document's content with the model file's; false if it can't be read.</summary>
         public bool TryOpenFile(string fileName)
         {
-            XElement root;
-            try { root = XDocument.Load(fileName).Root; }
-            catch (System.Exception) { return false; }
-
-            var items = new Dictionary<string, ModelItem>();
-            foreach (XElement e in root.Elements("item"))
-                ReadItem(e, null, items);
-            SelectionSets = new DocumentSelectionSets();
-            SelectionSets.Value.AddRange(ReadSavedItems(root, items).Where(i => !(i is TimelinerTask)));
-            Timeliner = new DocumentTimeliner();
-            Timeliner.Tasks.AddRange(ReadSavedItems(root, items).OfType<TimelinerTask>());
-            CurrentSelection = new Selection();
-            return true;
+            try
+            {
+                XElement root = XDocument.Load(fileName).Root;
+                var items = new Dictionary<string, ModelItem>();
+                foreach (XElement e in root.Elements("item"))
+                    ReadItem(e, null, items);
+                List<SavedItem> saved = ReadSavedItems(root, items).ToList();
+                SelectionSets = new DocumentSelectionSets();
+                SelectionSets.Value.AddRange(saved.Where(i => !(i is TimelinerTask)));
+                Timeliner = new DocumentTimeliner();
+                Timeliner.Tasks.AddRange(saved.OfType<TimelinerTask>());
+                CurrentSelection = new Selection();
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
         }
 
         static ModelItem ReadItem(XElement e, ModelItem parent, Dictionary<string, ModelItem> items)

@@ -10,11 +10,11 @@ namespace NaviSetPull
         {
             InitializeComponent();
             Assembly assembly = Assembly.GetExecutingAssembly();
-            labelProductName.Text = ((AssemblyProductAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyProductAttribute))).Product;
+            labelProductName.Text = assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
             labelVersion.Text = string.Format("Version {0}", assembly.GetName().Version.ToString());
-            labelCopyright.Text = ((AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyCopyrightAttribute))).Copyright;
-            labelCompanyName.Text = ((AssemblyCompanyAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyCompanyAttribute))).Company;
-            textBoxDescription.Text = ((AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyDescriptionAttribute))).Description;
+            labelCopyright.Text = assembly.GetCustomAttribute<AssemblyCopyrightAttribute>().Copyright;
+            labelCompanyName.Text = assembly.GetCustomAttribute<AssemblyCompanyAttribute>().Company;
+            textBoxDescription.Text = assembly.GetCustomAttribute<AssemblyDescriptionAttribute>().Description;
             Text = "About " + labelProductName.Text;
             // As in the Set Export window, the update button is shown only when a newer version is announced.
             updateButton.Visible = new Utilities().updateAvailable();

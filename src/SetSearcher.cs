@@ -84,9 +84,10 @@ namespace NaviSetPull
                             outputFile.WriteLine("  <selectionsets>");
 
                             // 10 marks the first condition of a set and 74 the conditions after
-                            // it. Seeing 74 at a new folder therefore means the previous set holds
-                            // at least one element and its block must be closed.
+                            // it. setOpen tells that a set's block is open and must be closed at
+                            // the next set or the end, even when the set holds no element.
                             int currentFlagValue = 10;
+                            bool setOpen = false;
 
                             foreach (string s in nSets)
                             {
@@ -94,7 +95,7 @@ namespace NaviSetPull
                                 // s[0] cannot go out of range.
                                 if (s[0] == '>') // New folder
                                 {
-                                    if (currentFlagValue == 74)
+                                    if (setOpen)
                                         outputFile.WriteLine("\t\t</conditions>\n\t\t<locator>/</locator>\n\t  </findspec>\n\t</selectionset>");
 
                                     outputFile.Write("\t<selectionset name=\"");
@@ -105,6 +106,7 @@ namespace NaviSetPull
                                     outputFile.WriteLine("\t  <findspec mode=\"all\" disjoint=\"0\">");
                                     outputFile.WriteLine("\t\t<conditions>");
                                     currentFlagValue = 10;
+                                    setOpen = true;
                                 }
                                 else if (s[0] == '(') // New element
                                 {
@@ -143,9 +145,10 @@ namespace NaviSetPull
                                 }
                             }
 
-                            // Closes the last set and the document. If nSets held no set, this
-                            // closing text has no matching opening.
-                            outputFile.WriteLine("\t\t</conditions>\n\t\t<locator>/</locator>\n\t  </findspec>\n\t</selectionset>\n  </selectionsets>\n</exchange>");
+                            // Closes the last set, if nSets held one, and the document.
+                            if (setOpen)
+                                outputFile.WriteLine("\t\t</conditions>\n\t\t<locator>/</locator>\n\t  </findspec>\n\t</selectionset>");
+                            outputFile.WriteLine("  </selectionsets>\n</exchange>");
                         }
                     }
                 }

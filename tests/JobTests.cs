@@ -34,6 +34,12 @@ namespace NaviSetPull.Tests
             XElement sets = XDocument.Load(Path.ChangeExtension(dat, ".xml")).Root.Element("selectionsets");
             Assert.Equal(new[] { "Walls", "Frame", "Openings" }, sets.Elements("selectionset").Select(s => (string)s.Attribute("name")));
             Assert.Equal(new[] { "Tower.rvt", "316548", "Tower.rvt", "316590", "Tower.rvt", "317001" }, sets.Descendants("data").Select(d => d.Value));
+            // A task with no IDs is closed as an empty set before the next one; no set at all gives no set.
+            Run(SampleModel, "ID_NaviSet_Export_Button", Ok, Start(0, alsoXML: true), Ok, SaveAs(dat = NewPath(".dat")));
+            sets = XDocument.Load(Path.ChangeExtension(dat, ".xml")).Root.Element("selectionsets");
+            Assert.Equal(new[] { "Build Level 1", "Walls", "Doors", "Fence" }, sets.Elements("selectionset").Select(s => (string)s.Attribute("name")));
+            Run(Model(""), "ID_NaviSet_Export_Button", Ok, Start(0, alsoXML: true), SaveAs(dat = NewPath(".dat")));
+            Assert.Empty(XDocument.Load(Path.ChangeExtension(dat, ".xml")).Root.Element("selectionsets").Elements());
         }
 
         [Fact]

@@ -29,7 +29,9 @@ namespace NaviSetPull
 
             try
             {
-                currentVersion = new StreamReader(wc.OpenRead("http://updates.example/navisettransferupdates/currentVersion.txt")).ReadToEnd();
+                using (wc)
+                using (StreamReader reader = new StreamReader(wc.OpenRead("http://updates.example/navisettransferupdates/currentVersion.txt")))
+                    currentVersion = reader.ReadToEnd();
             }
             catch (Exception)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Net;
@@ -38,9 +39,9 @@ namespace NaviSetPull
                 MessageBox.Show("Version file is either missing or the server is down. Contact me at support@updates.example if the problem persists.");
             }
 
-            double thisVersion = Convert.ToDouble(trimPeriods(version, 2).Substring(8));
+            double thisVersion = Convert.ToDouble(trimPeriods(version, 2).Substring(8), CultureInfo.InvariantCulture);
 
-            if (Convert.ToDouble(currentVersion) > thisVersion)
+            if (Convert.ToDouble(currentVersion, CultureInfo.InvariantCulture) > thisVersion)
             {
                 return true;
             }

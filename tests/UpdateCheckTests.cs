@@ -1,8 +1,10 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using static NaviSetPull.Tests.Ui;
@@ -45,6 +47,12 @@ namespace NaviSetPull.Tests
             Assert.True(SetExportShowsUpdateButton());
             File.WriteAllText(versionFile, "0.9");
             Assert.False(SetExportShowsUpdateButton());
+            // Under a culture that writes a decimal comma, the versions still read with a point.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            File.WriteAllText(versionFile, "1.1");
+            try { Assert.True(SetExportShowsUpdateButton()); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]

@@ -24,13 +24,13 @@ namespace NaviSetPull
             float scale = 1000;
             float maxEndT = returnLargest(keyList);
             float minStartT = returnSmallest(keyList);
-            float nTime = maxEndT - minStartT;
+            // With every key at one instant there is no span, so each key rescales to 0.
+            float nTime = maxEndT != minStartT ? maxEndT - minStartT : 1;
 
             foreach (AnimationKey key in keyList)
             {
                 // Rescales each key into 0 to 1000. With minStartT 2.0 and maxEndT 6.0, a key
-                // running 3.0 to 4.0 becomes 250 to 500. If every key shares one instant or the
-                // list is empty, nTime is 0 and the division yields NaN or infinity.
+                // running 3.0 to 4.0 becomes 250 to 500.
                 float _start = (key.getStart() - minStartT) / nTime * scale;
                 float _end = (key.getEnd() - minStartT) / nTime * scale;
                 key.setStart(_start);
@@ -123,7 +123,7 @@ namespace NaviSetPull
                 intList.Sort();
                 return intList[intList.Count -1];
             }
-            // An empty list gives 0, which leaves nTime at 0 for the scaling step.
+            // An empty list gives 0, and there is then no key to scale.
             return 0;
         }
 

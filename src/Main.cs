@@ -2,7 +2,6 @@ namespace NaviSetPull
 {
     using Autodesk.Navisworks.Api;
     using Autodesk.Navisworks.Api.Plugins;
-    using NaviSetPull;
     using System.Windows.Forms;
 
     [Plugin("NaviSet Transfer", "JALVATOR")]
@@ -37,9 +36,8 @@ namespace NaviSetPull
                     myWindow.ShowDialog();
                     break;
                 case "ID_NaviSet_TimeLine_Button":
-                    // The constructor does the whole TimeLiner export, including the save dialog,
-                    // so the instance itself is never used.
-                    DumpTimeLinerTasks x = new DumpTimeLinerTasks();
+                    // The constructor does the whole TimeLiner export, including the save dialog.
+                    new DumpTimeLinerTasks();
                     break;
                 case "ID_About_Button":
                     AboutBox a = new AboutBox();

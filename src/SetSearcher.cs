@@ -77,7 +77,7 @@ namespace NaviSetPull
                     {
                         // The XML goes beside the .dat with the same base name, for example
                         // "C:\sets\a.dat" gives "C:\sets\a.xml".
-                        using (StreamWriter outputFile = new StreamWriter(trimExtension(mypath.ToString()) + ".xml"))
+                        using (StreamWriter outputFile = new StreamWriter(trimExtension(mypath) + ".xml"))
                         {
                             outputFile.WriteLine("<?xml version=\"1.0\" encoding=\"UTF-8\" ?>\n");
                             outputFile.WriteLine("<exchange xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:noNamespaceSchemaLocation=\"http://download.autodesk.com/us/navisworks/schemas/nw-exchange-12.0.xsd\" " + "units=\"ft\">");
@@ -183,7 +183,7 @@ namespace NaviSetPull
                 // Lets the UI repaint the selection and the progress bar during a long walk.
                 Application.DoEvents();
 
-                nSets.Add(">" + t.DisplayName.ToString());
+                nSets.Add(">" + t.DisplayName);
                 IDsearch();
 
                 if (t.Children.Count > 0) // If it has children, recurse
@@ -233,12 +233,12 @@ namespace NaviSetPull
                             if (nSets.Count > 0 && nSets.Last().StartsWith(">")) // If the idea of no child sets hadn't been generated from the lines below
                                 nSets.RemoveAt(nSets.Count - 1); // Remove folder since it will be an empty set here
 
-                            thisSet = s.DisplayName.ToString();
+                            thisSet = s.DisplayName;
                             // Resets the alert so each set can show the non-Revit warning once.
                             warnOncePerSet = false;
 
                             // Look through this set and add ID's to nSets for each part
-                            nSets.Add(">" + s.DisplayName.ToString());
+                            nSets.Add(">" + s.DisplayName);
                             activeNVDocument.CurrentSelection.AddRange(currentItemsContained);
                             Application.DoEvents();
                             IDsearch();

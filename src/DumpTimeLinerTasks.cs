@@ -71,7 +71,7 @@ namespace NaviSetPull
 
         private void DumpTask(TimelinerTask task, uint level)
         {
-            float denominator = 1.0E-15f;
+            float tickScale = 1.0E-15f;
             float _start = -1;
             float _end = -1;
 
@@ -79,20 +79,20 @@ namespace NaviSetPull
                 // Ticks times 1e-15 keeps the numbers small enough for float. Actual dates win
                 // over planned ones; a missing value throws on .Value and falls through to the
                 // planned date.
-                _start = task.ActualStartDate.Value.Ticks * denominator;
+                _start = task.ActualStartDate.Value.Ticks * tickScale;
             } catch(System.Exception) {
                 try {
-                    _start = task.PlannedStartDate.Value.Ticks * denominator;
+                    _start = task.PlannedStartDate.Value.Ticks * tickScale;
                 } catch(System.Exception) {
                     // Fail silently.
                 }
             }
 
             try {
-                _end = task.ActualEndDate.Value.Ticks * denominator;
+                _end = task.ActualEndDate.Value.Ticks * tickScale;
             } catch(System.Exception) {
                 try {
-                    _end = task.PlannedEndDate.Value.Ticks * denominator;
+                    _end = task.PlannedEndDate.Value.Ticks * tickScale;
                 } catch(System.Exception) {
                     // Fail Silently.
                 }
@@ -113,15 +113,15 @@ namespace NaviSetPull
         
         private float returnLargest(List<AnimationKey> kList)
         {
-            List<float> intList = new List<float>();
+            List<float> valueList = new List<float>();
             if(kList.Count > 0)
             {
                 foreach(AnimationKey key in kList)
                 {
-                    intList.Add(key.getEnd());
+                    valueList.Add(key.getEnd());
                 }
-                intList.Sort();
-                return intList[intList.Count -1];
+                valueList.Sort();
+                return valueList[valueList.Count -1];
             }
             // An empty list gives 0, and there is then no key to scale.
             return 0;
@@ -129,15 +129,15 @@ namespace NaviSetPull
 
         private float returnSmallest(List<AnimationKey> kList)
         {
-            List<float> intList = new List<float>();
+            List<float> valueList = new List<float>();
             if(kList.Count > 0)
             {
                 foreach(AnimationKey key in kList)
                 {
-                    intList.Add(key.getStart());
+                    valueList.Add(key.getStart());
                 }
-                intList.Sort();
-                return intList[0];
+                valueList.Sort();
+                return valueList[0];
             }
             return 0;
         }
